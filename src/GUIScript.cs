@@ -55,7 +55,7 @@ public class GUIScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        fpsLabel.Text = "FPS: " + (1f / Time.unscaledDeltaTime).ToString("F0");
     }
 
     public void LoadMainmenu()

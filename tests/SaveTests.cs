@@ -37,6 +37,7 @@ public class SaveTests
     public void TheAirSpawnerSendsItsWaveOnlyOnceItsDelayHasPassed()
     {
         AirSpawnerScript spawner = null;
+        Time.timeScale = 1f;
         Engine.LoadScene(() =>
         {
             Engine.buildingAssets = true;

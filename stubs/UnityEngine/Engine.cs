@@ -194,7 +194,7 @@ namespace UnityEngine
             foreach (Object obj in pending.ToArray())
             {
                 GameObject go = obj as GameObject;
-                if (go != null)
+                if (obj is GameObject)
                 {
                     if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                     MarkDestroyed(go);
