@@ -116,6 +116,12 @@ public class MissleScript : MonoBehaviour {
 
         } else if (col.gameObject.tag == "fireShield") {
             shootScript.fireShieldHealth -= missleDamage;
+
+            // The shield lasts until its health reaches 0, then it goes down with its label.
+            if (shootScript.fireShieldHealth <= 0) {
+                shootScript.fireShieldPivot.gameObject.SetActive(false);
+                shootScript.shieldHealthLabel.IsVisible = false;
+            }
         }
 
         // The missile is always despawned, whatever it hit.

@@ -318,7 +318,8 @@ public class ShootScript : MonoBehaviour {
 			}		
 		}
 		
-		// The label is refreshed at most once a second. At 0 health it keeps its last text.
+		// The label is refreshed at most once a second. At 0 health the shield and its label are
+		// already down.
 		if(fireShieldUpdate < Time.time) {
 			
 			if(fireShieldHealth > 0) {

@@ -13,6 +13,8 @@ public class ZombieScript : MonoBehaviour
     public Transform target;
     private float distanceToTarget;
     public BoneAnimation boneAnim;
+    public int health = 100;
+    private float slowTimeTrack;
 
     /// <summary>
     /// Called by Unity when the object is created and added to the scene.
@@ -40,6 +42,92 @@ public class ZombieScript : MonoBehaviour
         else
         {
             rigid.velocity = new Vector2(0, 0);
+        }
+
+        // A slowed zombie chases at half speed.
+        if (slowTimeTrack > Time.time)
+        {
+            rigid.velocity = rigid.velocity * 0.5f;
+        }
+    }
+
+    /// <summary>
+    /// Bullets, fireballs, player missiles and the push ring hit with a solid box or a trigger; the
+    /// electric layer and the ray pass through.
+    /// </summary>
+    private void OnCollisionEnter2D(Collision2D col)
+    {
+        takeHit(col.gameObject);
+    }
+
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        takeHit(col.gameObject);
+    }
+
+    /// <summary>
+    /// Takes the damage of what hit it from the player's stats; at 0 health it counts as a kill.
+    /// </summary>
+    private void takeHit(GameObject hitBy)
+    {
+        // Already killed by another hit this frame.
+        if (health <= 0)
+        {
+            return;
+        }
+
+        int damage = 0;
+        if (hitBy.tag == "ray")
+        {
+            damage = playerScript.getRayDamage();
+        }
+        else if (hitBy.tag == "electricLayer")
+        {
+            damage = playerScript.getElectricLayerDamage();
+        }
+        else if (hitBy.GetComponent<BulletScript>() != null)
+        {
+            damage = playerScript.getPistolDamage();
+        }
+        else if (hitBy.GetComponent<FireballScript>() != null)
+        {
+            damage = playerScript.getFireballDamage();
+        }
+        else if (hitBy.GetComponent<PlayerMissleScript>() != null)
+        {
+            damage = hitBy.GetComponent<PlayerMissleScript>().missleDamage;
+        }
+        else if (hitBy.GetComponent<PushRingScript>() != null && playerScript.pushRingDamageActive)
+        {
+            damage = playerScript.ringDamage;
+        }
+        else
+        {
+            return;
+        }
+
+        // A critical is a roll from 1 to 100 within critChance, and doubles the hit.
+        if (Random.Range(1, 101) <= playerScript.critChance)
+        {
+            damage *= 2;
+        }
+        // Slow and vampire roll like the missile chance, out of 15.
+        if (Random.Range(0, 15) < playerScript.slowChance)
+        {
+            slowTimeTrack = Time.time + 2f;
+        }
+        if (Random.Range(0, 15) < playerScript.vampireChance)
+        {
+            playerScript.health += damage;
+        }
+
+        health -= damage;
+        if (health <= 0)
+        {
+            playerScript.kills++;
+            playerScript.killsAmount++;
+            playerScript.activateUpgradePanel();
+            SpawnUtility.Despawn(_transform);
         }
     }
 }

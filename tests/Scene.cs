@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -47,6 +48,30 @@ static class Scene
     public static bool Shown(string name)
     {
         return Control<dfControl>(name).IsShown;
+    }
+
+    // Launches at a middle power, then holds the torso still in the air, just drifting on, so that
+    // the run goes on without moving away.
+    public static GameManagerScript Fly(Action save = null)
+    {
+        GameManagerScript game = Load(save);
+        Do("wait 0.9", "click shootButton", "wait 0.5");
+        Rigidbody2D body = game.shotObject.rigidbody2D;
+        body.isKinematic = true;
+        body.velocity = new Vector2(0.5f, 0f);
+        game.shotObject.transform.position = new Vector3(50f, 10f, 0f);
+        Engine.Run(1f);
+        return game;
+    }
+
+    // The tap command at the screen point over a point of the world.
+    public static string TapAt(Vector3 world)
+    {
+        Camera camera = Camera.main;
+        Vector3 c = camera.transform.position;
+        float height = camera.orthographicSize * 2f, width = height * Screen.width / Screen.height;
+        float x = ((world.x - c.x) / width + 0.5f) * Screen.width, y = ((world.y - c.y) / height + 0.5f) * Screen.height;
+        return "tap " + x.ToString(CultureInfo.InvariantCulture) + " " + y.ToString(CultureInfo.InvariantCulture);
     }
 
     // Waits until the run has ended, a second at a time.
