@@ -131,9 +131,9 @@ public static class Program
         output.WriteLine(string.Format(CultureInfo.InvariantCulture, "time {0:F2}, time scale {1}, camera at {2}", Time.time, Time.timeScale, Camera.main.transform.position));
         if (game != null && player != null)
         {
-            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "player at {0}, velocity {1}, health {2}, mana {3}, kills {4}, power {5:F0}, skin {6}",
+            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "player at {0}, velocity {1}, health {2}, mana {3}, kills {4}, power {5:F0}, skin {6}, bullets flying {7}",
                 game.shotObject.transform.position, game.shotObject.rigidbody2D.velocity, player.health, player.mana, player.kills, game.powerValue,
-                game.shotObject.GetComponent<SpriteRenderer>().sprite));
+                game.shotObject.GetComponent<SpriteRenderer>().sprite, UnityEngine.Object.FindObjectsOfType<BulletScript>().Length));
         }
         foreach (dfControl c in UnityEngine.Object.FindObjectsOfType<dfControl>())
         {

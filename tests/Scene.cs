@@ -14,7 +14,7 @@ static class Scene
         Time.timeScale = 1f;
         UnityEngine.Random.seed = 7;
         GameScene.Load();
-        Engine.Frame();
+        Engine.Run(0.1f);
         return Get<GameManagerScript>();
     }
 
