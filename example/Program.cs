@@ -20,7 +20,15 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Execute(line, Console.Out);
+            // As in the engine, a script's exception is reported and the game goes on.
+            try
+            {
+                Execute(line, Console.Out);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
+            }
         }
     }
 
