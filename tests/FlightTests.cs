@@ -202,6 +202,27 @@ public class FlightTests
     }
 
     [Fact]
+    public void CriticalSlowingAndVampireHitsDoubleTheDamageHalveTheChaseAndHeal()
+    {
+        GameManagerScript game = Scene.Fly();
+        PlayerScript player = game.playerScript;
+        player.critChance = 100;
+        player.slowChance = 15;
+        player.vampireChance = 15;
+        player.health = 50;
+        Vector3 torso = game.shotObject.transform.position;
+        ZombieScript zombie = ZombieAt(torso + new Vector3(6f, 0f, 0f));
+        Scene.Do(Scene.TapAt(torso + new Vector3(9f, 0f, 0f)), "wait 0.3");
+        int damage = 100 - zombie.health;
+        Assert.InRange(damage, 20, 38);
+        Assert.Equal(50 + damage, player.health);
+
+        zombie.transform.position = game.shotObject.transform.position - new Vector3(10f, 0f, 0f);
+        Scene.Do("wait 0.02");
+        Assert.InRange(zombie.rigidbody2D.velocity.x, 11f, 11.5f);
+    }
+
+    [Fact]
     public void TheUpgradePanelOffersOnlyUpgradesLeftAndEachUpgradeDoesItsPart()
     {
         GameManagerScript game = Scene.Fly();
