@@ -65,9 +65,9 @@ public class dfDragEventArgs
 {
     public object Data;
     public dfDragDropState State;
-    public bool Used;
 
-    public void Use() { Used = true; }
+    // Marks the event as handled; nothing else listens here.
+    public void Use() { }
 }
 
 public class dfGUIManager : MonoBehaviour
