@@ -180,7 +180,7 @@ public class GameManagerScript : MonoBehaviour
         if (threadUpdateL < Time.time)
         {
             //check if the level is finished...
-            if (((shotObject.rigidbody2D.velocity.x < 0.03f) && (shotObject.rigidbody2D.velocity.y < 0.03f)
+            if (((Mathf.Abs(shotObject.rigidbody2D.velocity.x) < 0.03f) && (Mathf.Abs(shotObject.rigidbody2D.velocity.y) < 0.03f)
                 && (cannonScript.cannonShot == true)) || (playerDead == true))
             {
                 // The block runs once per run: high score, score submit and banner would repeat on

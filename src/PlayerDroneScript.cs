@@ -82,6 +82,8 @@ public class PlayerDroneScript : MonoBehaviour {
 			if (gameScript.objectStopped) 
 			{ 
 				SpawnUtility.Spawn(smallExplosion, _transform.position, Quaternion.identity);
+				health = 100;
+				sparksParticles.SetActive(false);
 				SpawnUtility.Despawn(_transform);
 			}
 			

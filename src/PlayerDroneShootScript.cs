@@ -56,8 +56,7 @@ public class PlayerDroneShootScript : MonoBehaviour {
 		// FIND TARGET ALGORITHM
 		if (findtargetsTimeTrack < Time.time)
 		{
-			// The distance is measured before the new search, so it belongs to the previous
-			// target.
+			// The distance to the kept target; the search below replaces it with the new target's.
 			if (shootTarget != null) 
 			{
 				distanceBetweenTarget = Vector2.Distance(_transform.position, shootTarget.position);
@@ -96,6 +95,6 @@ public class PlayerDroneShootScript : MonoBehaviour {
 		}
 		
 		// With no enemies the old target is kept, even if it has despawned.
-		if (closestObject != null) {shootTarget = closestObject.transform;}
+		if (closestObject != null) {shootTarget = closestObject.transform; distanceBetweenTarget = distance;}
 	} // closest tbj end
 }

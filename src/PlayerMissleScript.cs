@@ -13,7 +13,7 @@ public class PlayerMissleScript : MonoBehaviour {
 
     public Transform target;
 
-    public float distanceToTarget;
+    public float distanceToTarget = 10f;
 
     public float additionalSpeed = 0.5f;
 
@@ -54,8 +54,8 @@ public class PlayerMissleScript : MonoBehaviour {
 
         }
 
-        // With no target, it keeps its heading and its last distance-based speed; on the first
-        // frames that speed is zero.
+        // With no target, it keeps its heading and its last distance-based speed; before any
+        // target that speed comes from the starting distance of 10.
         if (target != null) {
 
             distanceToTarget = Vector2.Distance(target.position, _transform.position);

@@ -68,6 +68,7 @@ public class PlayerScript : MonoBehaviour {
 	public Transform pushRing;
 	public PushRingScript pushRingScript;
 	public float pushRingTrack;
+	public float pushRingDelay = 10f; // time between ring pulses, decreases through level upgrades
 	public bool pushRingActive;
 	public bool pushRingDamageActive;
 
@@ -88,11 +89,14 @@ public class PlayerScript : MonoBehaviour {
 		if (mana < manaBar.MaxValue) //if current mana is less than the mana set up in progress bar's max value
 		{
 						
-			// Mana can go above the bar maximum by up to manaIncrease - 1, because only mana below
-			// the maximum is checked.
+			// Regeneration stops at the bar maximum.
 			if (manaIncreaseTimeTrack < Time.time)
 			{
 				mana += manaIncrease; //add mana
+				if (mana > manaBar.MaxValue)
+				{
+					mana = (int)manaBar.MaxValue;
+				}
 				manaIncreaseTimeTrack = Time.time + manaIncreaseDelay;
 			}
 		}
@@ -105,9 +109,9 @@ public class PlayerScript : MonoBehaviour {
 			{
 				pushRing.gameObject.SetActive(true);
 				
-				// After each pulse the ring fires again in 10 s. Upgrade 5 takes 2 s off the
-				// pending timer.
-				pushRingTrack = Time.time + 10f;
+				// After each pulse the ring fires again in pushRingDelay, 10 s at first. Upgrade 5
+				// takes 2 s off the delay and off the pending timer.
+				pushRingTrack = Time.time + pushRingDelay;
 			}
 
 		}

@@ -40,8 +40,8 @@ public class PlayerStats : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		// A stored 0 is treated as no save, so the inspector value of gold stays in that case.
-		if (Load.LoadInt("pGold") != 0)
+		// With no saved gold yet, the inspector value of gold stays.
+		if (PlayerPrefs.HasKey("pGold"))
 		{
 			gold = Load.LoadInt("pGold");
 		}

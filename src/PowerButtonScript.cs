@@ -67,18 +67,21 @@ public class PowerButtonScript : MonoBehaviour
             else if (power == 2)
             {
                 mana = 60;
-                if (playerScript.mana >= mana)
+                if (playerScript.mana >= mana && playerScript.health < playerScript.healthBar.MaxValue)
                 {
                     SoundManager.PlayCappedSFX(SoundManager.Load("Sky Float 3"), "Flap");
                     if ((VibrationManager.HasVibrator()) && (gameScript.vibrate == true))
                     {
                         VibrationManager.Vibrate(5);
                     }
-                    // Health can pass the bar maximum: at 90 of 100, adding 50 gives 140, because
-                    // the check happens before the addition.
+                    // Healing stops at the bar maximum; at full health nothing is spent.
                     if (playerScript.health < playerScript.healthBar.MaxValue)
                     {
                         playerScript.health += 50;
+                        if (playerScript.health > playerScript.healthBar.MaxValue)
+                        {
+                            playerScript.health = (int)playerScript.healthBar.MaxValue;
+                        }
                     }
                     gameScript.manaDecreaseTimeTrack = Time.time + 0.65f;
                     gameScript.manaDecreaseMessage.IsVisible = true;

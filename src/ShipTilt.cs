@@ -35,9 +35,8 @@ public class ShipTilt : MonoBehaviour {
                 rotChange = 1f;
             }
 
-            // Compares the quaternion z component exactly to zero, so the reset to the initial
-            // speed happens only on an exact match after 5 seconds.
-            if (transform.rotation.z == 0f && timeTrack < Time.time) {
+            // Resets to the initial speed when the ship passes level, at most every 5 seconds.
+            if (Mathf.Abs(transform.rotation.z) < 0.001f && timeTrack < Time.time) {
 
                 shipRotation = 1;
                 rotChange = 0.65f;

@@ -168,9 +168,9 @@ public class UpgradePanelScript : MonoBehaviour {
 			}
 			else
 			{
-				// Moves the next ring pulse 2 s sooner. PlayerScript resets the timer to 10 s
-				// after each pulse.
+				// Moves the next ring pulse 2 s sooner, and every pulse after it.
 				playerScript.pushRingTrack -= 2f; // if push ring is already in the game, give option to track down the push ring.
+				playerScript.pushRingDelay -= 2f;
 			}
 		}
 		else if (upgradeNumber == 6) // drone

@@ -119,6 +119,10 @@ public class ZombieScript : MonoBehaviour
         if (Random.Range(0, 15) < playerScript.vampireChance)
         {
             playerScript.health += damage;
+            if (playerScript.health > playerScript.healthBar.MaxValue)
+            {
+                playerScript.health = (int)playerScript.healthBar.MaxValue;
+            }
         }
 
         health -= damage;

@@ -260,6 +260,9 @@ public class FlightTests
         float track = player.pushRingTrack;
         Apply(panel, 5);
         Assert.Equal(track - 2f, player.pushRingTrack);
+        player.pushRingTrack = 0f;
+        Scene.Do("wait 0.1");
+        Assert.InRange(player.pushRingTrack - Time.time, 7.8f, 8f);
         Apply(panel, 7);
         Apply(panel, 8);
         Apply(panel, 9);
@@ -304,7 +307,7 @@ public class FlightTests
         Assert.Equal(64, player.mana);
         player.mana = 99;
         Scene.Do("wait 3");
-        Assert.Equal(106, player.mana);
+        Assert.Equal(100, player.mana);
 
         ZombieScript zombie = ZombieAt(game.shotObject.transform.position + new Vector3(2f, 0f, 0f));
         UpgradePanelScript panel = player.panels[0];

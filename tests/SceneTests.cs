@@ -171,6 +171,19 @@ public class SceneTests
     }
 
     [Fact]
+    public void ABodyStillFallingOrFlyingBackDoesNotEndTheRun()
+    {
+        GameManagerScript game = Scene.Fly();
+        Rigidbody2D body = game.shotObject.rigidbody2D;
+        body.velocity = new Vector2(0f, -3f);
+        Scene.Do("wait 0.1");
+        body.velocity = new Vector2(-3f, 0f);
+        Scene.Do("wait 0.1");
+        Assert.False(game.objectStopped);
+        Assert.False(game.deathPanel.IsVisible);
+    }
+
+    [Fact]
     public void TheEndOfRunBlockRunsOnceAndKeepsABetterBestDistance()
     {
         GameManagerScript game = Scene.Load(() => { Save.SaveInt("hScore", 100000); Save.SaveInt("pGold", 100); });

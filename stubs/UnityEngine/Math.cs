@@ -146,6 +146,7 @@ namespace UnityEngine
         public const float Rad2Deg = (float)(180.0 / Math.PI);
         public const float Deg2Rad = (float)(Math.PI / 180.0);
 
+        public static float Abs(float f) { return Math.Abs(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 
         public static float Clamp01(float value) { return Math.Max(0f, Math.Min(1f, value)); }
