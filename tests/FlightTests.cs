@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 to 12: shooting, powers, enemies, kills and level-up, drones, mana and the push ring.
+// Shooting, powers, enemies, kills and level-up, drones, mana and the push ring.
 public class FlightTests
 {
     static int Count<T>() where T : Component

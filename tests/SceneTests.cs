@@ -2,8 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 6 and 13 to 17: the scene, the launch, the flight, the ground, the end of a run and the
-// menu's own controls.
+// The scene, the launch, the flight, the ground, the end of a run and the menu's own controls.
 public class SceneTests
 {
     [Fact]

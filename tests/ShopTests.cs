@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 to 21: the power and weapon shops of the main menu, the reggae skin and the effects.
+// The power and weapon shops of the main menu, the reggae skin and the effects.
 public class ShopTests
 {
     static PowerDrag Container(int power)
