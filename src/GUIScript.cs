@@ -127,9 +127,7 @@ public class GUIScript : MonoBehaviour
 
     public void addGold()
     {
-        int tempGold = 0;
-        tempGold = Load.LoadInt("pGold") + 500;
-        Save.SaveInt("pGold", tempGold);
+        Save.SaveInt("pGold", Load.LoadInt("pGold") + 500);
     }
 
     public void applyOptionsSettings()

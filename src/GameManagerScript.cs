@@ -96,12 +96,7 @@ public class GameManagerScript : MonoBehaviour
 
     void Start()
     {
-        int weaponSave = 1;
-        weaponSave = Load.LoadInt("currentWeapon");
-        // Reading and writing back the same value leaves it as it was; only a stored 0, the
-        // default for a missing key, becomes weapon 1.
-        Save.SaveInt("currentWeapon", 1);
-        Save.SaveInt("currentWeapon", weaponSave);
+        // A stored 0, the default for a missing key, becomes weapon 1.
         if (Load.LoadInt("currentWeapon") == 0)
         {
             Save.SaveInt("currentWeapon", 1);

@@ -92,9 +92,7 @@ public class PowerDrag : MonoBehaviour {
 		{
 			args.Data = this;
 			
-			PowerDrag dragData = (PowerDrag)args.Data;
-			
-			if (dragData.power > 0)
+			if (power > 0)
 			{
 				args.State = dfDragDropState.Dragging;
 				args.Use();

@@ -49,9 +49,7 @@ public class RastaMode : MonoBehaviour {
 	/// </summary>
 	public void ReggaeMode() {
 				
-		bool reggaeMode = false;
-				
-		reggaeMode = Load.LoadBool("regMode");
+		bool reggaeMode = Load.LoadBool("regMode");
 		
 		if(reggaeMode) {
 			dreadLocks.SetActive(true);
