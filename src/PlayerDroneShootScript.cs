@@ -83,14 +83,14 @@ public class PlayerDroneShootScript : MonoBehaviour {
 		
 		//cycle through all game objects with the tag. Then calculate the distance.
 		//if the distance between the object currently looked at and player is closer than prevoius ones, then set the distance variable to the closest one and set game object to it.
-		foreach (GameObject command in targets) 
+		foreach (GameObject enemy in targets) 
 		{
 			
-			float newDistance = Vector2.Distance(_transform.position, command.transform.position);
+			float newDistance = Vector2.Distance(_transform.position, enemy.transform.position);
 			if (newDistance < distance)
 			{
 				distance = newDistance;
-				closestObject = command;
+				closestObject = enemy;
 			}
 		}
 		

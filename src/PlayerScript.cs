@@ -189,7 +189,7 @@ public class PlayerScript : MonoBehaviour {
 			{
 				
 				//choose random upgrade
-				int chosenUpgrade = Random.Range(0, 12); //range amount, is the length of the array holding upgrade option amounts. (+1 doesnt matter, does the same)
+				int chosenUpgrade = Random.Range(0, amountOfUpgradesPerUpgrade.Length); //range amount is the length of the array holding upgrade option amounts.
 				
 				
 				// Rejects duplicates and exhausted upgrades, then retries the same panel by
