@@ -37,7 +37,7 @@ public class GUIScript : MonoBehaviour
     public dfPanel upgradePanel;
 
     private GPLeaderBoard loadedLeaderBoard;
-    private GPCollectionType diplayCollection;
+    private GPCollectionType displayCollection;
 
     public GameObject resultContainer;
     public Transform leaderboardScrollPanel;
